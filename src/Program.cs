@@ -1,0 +1,13 @@
+namespace BlockFight
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            using (BlockFightGame game = new BlockFightGame())
+            {
+                game.Run();
+            }
+        }
+    }
+}
