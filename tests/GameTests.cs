@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -135,6 +136,98 @@ namespace BlockFight.Tests
             Run(200);
             Assert.Equal(4, this.Title.SelectedMenuIndex);
             Assert.True(this.frame < 200);
+        }
+
+        [Fact]
+        public void OnePlayerHidesTheTitleAndShowsTheBlockWall()
+        {
+            ClaimAndTap(VirtualPad.A);
+            At(15, () =>
+            {
+                Assert.False(this.Title.Visible);
+                Assert.False(Field<Cue>("warriorMusic").IsPlaying);
+                Assert.True(this.game.playScene.Visible);
+                var wall = new[] { 100, 132, 164 }.SelectMany(x => Enumerable.Range(0, 20)
+                    .Select(row => new Rectangle(x, 40 + 32 * row, 32, 32)));
+                Assert.Equal(wall, this.game.blockManager.AllBlocks.Select(block => block.Bounds));
+            });
+            Run(15);
+        }
+
+        [Fact]
+        public void TwoPlayerPassesOverPlayerOnesPadAndAsksAgainAfterBack()
+        {
+            // Pad 0 chooses Two Player at update 15, then its A at 20 must not claim player two.
+            ClaimAndTap(Down, VirtualPad.A, VirtualPad.A);
+            At(25, () =>
+            {
+                Assert.Equal(1, Player.PlayerTwoAssigned);
+                Assert.Equal("Player Two Press Start", this.Title.Message);
+                Assert.False(this.Menu.Visible);
+            });
+            Tap(1, VirtualPad.A, 25);
+            At(30, () =>
+            {
+                Assert.Equal(PlayerIndex.Two, Player.PlayerDos);
+                Assert.True(this.game.playScene.Visible);
+            });
+            Tap(0, VirtualPad.Back, 30);
+            Tap(0, VirtualPad.A, 35);
+            At(40, () => Assert.Equal("Player Two Press Start", this.Title.Message));
+            Run(40);
+        }
+
+        [Fact]
+        public void CheckForCollisionsKnocksOutExactlyTheOverlappedBlocks()
+        {
+            At(2, () =>
+            {
+                BlockManager wall = this.game.blockManager;
+                Rectangle rect = new Rectangle(120, 60, 20, 20);
+                wall.CheckForCollisions(rect);
+                // A rectangle that only touches the right edge of the wall hits nothing.
+                wall.CheckForCollisions(new Rectangle(196, 40, 10, 640));
+                Assert.Equal(4, wall.AllBlocks.Count(block => !block.Visible));
+                Assert.All(wall.AllBlocks, block => Assert.Equal(!block.Bounds.Intersects(rect), block.Visible));
+                wall.Initialize();
+                Assert.Equal(60, wall.AllBlocks.Count(block => block.Visible));
+            });
+            Run(2);
+        }
+
+        [Fact]
+        public void BackLeavesThePlaySceneForTheTitleAndItsMusic()
+        {
+            ClaimAndTap(VirtualPad.A, VirtualPad.Back);
+            At(20, () =>
+            {
+                Assert.Same(this.Title, this.game.activeScene);
+                Assert.True(this.Title.Visible && !this.game.playScene.Visible);
+                Assert.True(Field<Cue>("warriorMusic").IsPlaying);
+            });
+            Run(20);
+        }
+
+        [Fact]
+        public void HelpShowsItsSceneAndBackLeavesIt()
+        {
+            ClaimAndTap(Down, Down, Down, VirtualPad.A, VirtualPad.Back);
+            At(30, () => Assert.True(this.game.helpScene.Visible && !this.Title.Visible));
+            At(35, () => Assert.True(this.Title.Visible && !this.game.helpScene.Visible));
+            Run(35);
+        }
+
+        [Fact]
+        public void XboxLiveSignsNobodyInAndKeepsTheTitleMenu()
+        {
+            ClaimAndTap(Down, Down, VirtualPad.A);
+            At(25, () =>
+            {
+                Assert.Same(this.Title, this.game.activeScene);
+                Assert.True(this.Menu.Visible);
+                Assert.Equal(2, this.Title.SelectedMenuIndex);
+            });
+            Run(25);
         }
     }
 }
