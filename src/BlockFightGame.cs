@@ -11,7 +11,7 @@ namespace BlockFight
     /// </summary>
     public class BlockFightGame : Game
     {
-        internal SpriteBatch spriteBatch;
+        private SpriteBatch spriteBatch;
         internal StartScene startScene;
         internal GameScene playScene, helpScene, activeScene;
         internal BlockManager blockManager;
