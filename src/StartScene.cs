@@ -14,20 +14,17 @@ namespace BlockFight
     public class StartScene : GameScene
     {
         #region Fields
-        protected Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch =
-            null;
-        protected readonly Microsoft.Xna.Framework.Graphics.Texture2D openBlockTexture;
-        protected readonly Microsoft.Xna.Framework.Graphics.Texture2D openFightTexture;
-        protected Microsoft.Xna.Framework.Vector2 openBlockPosition;
-        protected Microsoft.Xna.Framework.Vector2 openFightPosition;
-        protected Microsoft.Xna.Framework.Rectangle openBlockRect =
-            new Microsoft.Xna.Framework.Rectangle(0, 0, 540, 130);
-        protected Microsoft.Xna.Framework.Rectangle openFightRect =
-            new Microsoft.Xna.Framework.Rectangle(0, 0, 350, 142);
-        protected System.TimeSpan elapsedTime = System.TimeSpan.Zero;
+        protected SpriteBatch spriteBatch;
+        protected readonly Texture2D openBlockTexture;
+        protected readonly Texture2D openFightTexture;
+        protected Vector2 openBlockPosition;
+        protected Vector2 openFightPosition;
+        protected Rectangle openBlockRect = new Rectangle(0, 0, 540, 130);
+        protected Rectangle openFightRect = new Rectangle(0, 0, 350, 142);
+        protected TimeSpan elapsedTime = TimeSpan.Zero;
 
-        protected BlockFight.Core.AudioComponent audioComponent;
-        protected Microsoft.Xna.Framework.Audio.Cue warriorMusic;
+        protected AudioComponent audioComponent;
+        protected Cue warriorMusic;
         #endregion
 
         #region Constructor Region
@@ -103,9 +100,9 @@ namespace BlockFight
             this.elapsedTime += gameTime.ElapsedGameTime;
             // Subtracting one second rather than zeroing keeps leftover time, so the blink stays
             // close to one toggle per second.
-            if ( elapsedTime > System.TimeSpan.FromSeconds(1.0d) )
+            if ( elapsedTime > TimeSpan.FromSeconds(1.0d) )
             {
-                this.elapsedTime -= System.TimeSpan.FromSeconds(1.0d);
+                this.elapsedTime -= TimeSpan.FromSeconds(1.0d);
                 this.showMessage = !showMessage;
             }
 
@@ -125,8 +122,8 @@ namespace BlockFight
         #region Message Property
         private bool showMessage = true;
         private readonly SpriteFont messageFont;
-        private Microsoft.Xna.Framework.Vector2 messagePosition;
-        private Microsoft.Xna.Framework.Vector2 messageShadowPosition;
+        private Vector2 messagePosition;
+        private Vector2 messageShadowPosition;
         private string message;
         public string Message
         {
@@ -138,7 +135,7 @@ namespace BlockFight
             {
                 this.message = value;
 
-                this.messagePosition = new Microsoft.Xna.Framework.Vector2();
+                this.messagePosition = new Vector2();
                 // Centres the text on a 1280-wide screen; a 200-pixel-wide message starts at x
                 // 540.
                 this.messagePosition.X =
