@@ -177,7 +177,7 @@ namespace BlockFight
             this.Message = "";
             this.animate = true;
             // Block logo starts fully off the left edge, one logo width (540) to the left of x 0.
-            this.openBlockPosition.X = -1 * this.openBlockRect.Width  ;
+            this.openBlockPosition.X = -this.openBlockRect.Width;
             this.openBlockPosition.Y = 40;
             this.openFightPosition.X = 1280;
             this.openFightPosition.Y = 180;
