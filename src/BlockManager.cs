@@ -18,15 +18,15 @@ namespace BlockFight
         protected Vector2 start;
         protected float startX, startY;
 
-        public BlockManager(Game game,ref Texture2D theTexture,Vector2 theVector)
+        public BlockManager(Game game,ref Texture2D theTexture,Vector2 theStart)
             : base(game)
         {
             this.blockTexture = theTexture;
            
 
             this.blocks = new List<Block>();
-            this.startX = theVector.X;
-            this.startY = theVector.Y;
+            this.startX = theStart.X;
+            this.startY = theStart.Y;
 
         }
 
